@@ -101,9 +101,15 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 			indexSelect=0;
 
 		if(testindex>arr_CardItem.Length)
+		{
 			testindex=0;
+			moveto-=arr_CardItem.Length;
+		}
 		if(testindex<0)
+		{
 			testindex=arr_CardItem.Length;
+			moveto+=arr_CardItem.Length;
+		}
 		
                      cardRect[GetindexSelect(indexSelect)].anchoredPosition =
                          Vector2.MoveTowards(new Vector2(-355, -195),
