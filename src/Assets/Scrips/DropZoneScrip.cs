@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class DropZoneScrip : MonoBehaviour, IDropHandler {
+
+	public void OnDrop(PointerEventData eventData){
+		GameMainScrip.instant.dragEnd(true);
+	}
+}
