@@ -116,11 +116,11 @@ namespace UnityEngine
 			Time.frameCount++;
 			var live = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 			foreach (var b in live.Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
-			foreach (var b in live.Where(b => !b.gameObject.destroyed)) Call(b, "Update");
+			foreach (var b in live) Call(b, "Update");
 			foreach (var c in coroutines.ToList())
 			{
 				if (c.owner.gameObject.destroyed) c.done = true;
-				else if (!c.done && c.Ready) c.Step();
+				else if (c.Ready) c.Step();
 			}
 			coroutines.RemoveAll(c => c.done);
 			foreach (var d in destroys.Where(d => d.at <= Time.time + 0.001f).ToList())
