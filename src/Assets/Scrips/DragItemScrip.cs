@@ -4,15 +4,15 @@ using UnityEngine.EventSystems;
 public class DragItemScrip : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 
 	public void OnBeginDrag(PointerEventData eventData){
-		GameMainScrip.instant.dragStart(gameObject);
+		GameMainScrip.instance.dragStart(gameObject);
 	}
 
 	public void OnDrag(PointerEventData eventData){
 		transform.position = eventData.position;
-		GameMainScrip.instant.draging();
+		GameMainScrip.instance.draging();
 	}
 
 	public void OnEndDrag(PointerEventData eventData){
-		GameMainScrip.instant.dragEnd(false);
+		GameMainScrip.instance.dragEnd(false);
 	}
 }

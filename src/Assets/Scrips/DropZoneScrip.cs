@@ -4,6 +4,6 @@ using UnityEngine.EventSystems;
 public class DropZoneScrip : MonoBehaviour, IDropHandler {
 
 	public void OnDrop(PointerEventData eventData){
-		GameMainScrip.instant.dragEnd(true);
+		GameMainScrip.instance.dragEnd(true);
 	}
 }

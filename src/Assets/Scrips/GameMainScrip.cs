@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 public class GameMainScrip : MonoBehaviour {
 
-	public static GameMainScrip instant;
+	public static GameMainScrip instance;
 
 	public Canvas myCanvas;
 	public Camera mainCamera;
@@ -53,7 +53,7 @@ public class GameMainScrip : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		instant = this;
+		instance = this;
 	}
 	void Start () {
 		dragItemNumber = -1;
