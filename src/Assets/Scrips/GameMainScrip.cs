@@ -217,9 +217,9 @@ public class GameMainScrip : MonoBehaviour {
 			dragGameObject.name = "D" + n;
 			Sprite dragSprite = Resources.Load<Sprite>("Game/Char/char"+choseIntList[n]);
 			dragGameObject.GetComponent<Image>().sprite = dragSprite;
-			int temp = Random.Range(0,dragColorList.Count);
-			dragGameObject.GetComponent<Image>().color = dragColorList[temp];
-			dragColorList.RemoveAt(temp);
+			int colorIndex = Random.Range(0,dragColorList.Count);
+			dragGameObject.GetComponent<Image>().color = dragColorList[colorIndex];
+			dragColorList.RemoveAt(colorIndex);
 			dragGameObject.transform.SetParent(dragGroupPanel.transform);
 			dragGameObject.transform.localScale =  new Vector3(0f,0f,0f);
 			dragGameObject.transform.position = startDragPositionList[n].position;
@@ -272,25 +272,25 @@ public class GameMainScrip : MonoBehaviour {
 		dragHolder.SetActive(true);
 		dropZone.SetActive(true);
 
-		PlaySoundLoopClass tempSPLO = new PlaySoundLoopClass();
-		soundLoopList.Add(tempSPLO);
+		PlaySoundLoopClass soundLoop = new PlaySoundLoopClass();
+		soundLoopList.Add(soundLoop);
 		soundLoopList[soundLoopList.Count-1].playing = true;
 				
 		StartCoroutine(playSoundSELoop(soundLoopList[soundLoopList.Count-1]));
 
 	}
 	
-	IEnumerator playSoundSELoop(PlaySoundLoopClass sendSLC){
+	IEnumerator playSoundSELoop(PlaySoundLoopClass soundLoop){
 		if(dragItemNumber != -1){
 			int alphabetInt = choseIntList[dragItemNumber];
 			AudioClip ac = Resources.Load ("Sound/" + alphabetInt + "Start") as AudioClip;
 			audioSE.PlayOneShot (ac);
 			yield return new WaitForSeconds(ac.length+1);
 			
-			if(!sendSLC.playing || sendSLC == null ||  dragItemNumber == -1){
+			if(!soundLoop.playing || soundLoop == null ||  dragItemNumber == -1){
 				yield break;
 			}else{
-				StartCoroutine(playSoundSELoop(sendSLC));
+				StartCoroutine(playSoundSELoop(soundLoop));
 			}
 		}		
 	}
