@@ -65,8 +65,7 @@ public class GameMainScrip : MonoBehaviour {
 	IEnumerator delaySetUp () {
 		choseIntList.Clear();
 		for(int i = dragGroupPanel.transform.childCount-1; i >= 0; i--){
-			GameObject tempObj = dragGroupPanel.transform.GetChild(i).gameObject;
-			Destroy(tempObj);
+			Destroy(dragGroupPanel.transform.GetChild(i).gameObject);
 		}
 		yield return null;
 		if(gameStageInt == 1){
@@ -274,9 +273,9 @@ public class GameMainScrip : MonoBehaviour {
 
 		PlaySoundLoopClass soundLoop = new PlaySoundLoopClass();
 		soundLoopList.Add(soundLoop);
-		soundLoopList[soundLoopList.Count-1].playing = true;
+		soundLoop.playing = true;
 				
-		StartCoroutine(playSoundSELoop(soundLoopList[soundLoopList.Count-1]));
+		StartCoroutine(playSoundSELoop(soundLoop));
 
 	}
 	
@@ -441,9 +440,7 @@ public class GameMainScrip : MonoBehaviour {
 		{   
 			yield return 0;
 			percentMove += Time.deltaTime / time;
-			{   
-				senderObject.transform.localPosition = Vector3.Lerp(startPosition,toPosition, percentMove);
-			}
+			senderObject.transform.localPosition = Vector3.Lerp(startPosition,toPosition, percentMove);
 		}
 		senderObject.transform.localPosition = toPosition;
 	}
@@ -455,9 +452,7 @@ public class GameMainScrip : MonoBehaviour {
 		{   
 			yield return 0;
 			percentMove += Time.deltaTime / time;
-			{   
-				senderObject.transform.localScale = Vector3.Lerp(startScale,toScale, percentMove);
-			}
+			senderObject.transform.localScale = Vector3.Lerp(startScale,toScale, percentMove);
 		}
 		senderObject.transform.localScale = toScale;
 	}
