@@ -220,7 +220,7 @@ public class GameMainScrip : MonoBehaviour {
 			dragGameObject.GetComponent<Image>().color = dragColorList[colorIndex];
 			dragColorList.RemoveAt(colorIndex);
 			dragGameObject.transform.SetParent(dragGroupPanel.transform);
-			dragGameObject.transform.localScale =  new Vector3(0f,0f,0f);
+			dragGameObject.transform.localScale =  Vector3.zero;
 			dragGameObject.transform.position = startDragPositionList[n].position;
 			dragGameObject.GetComponent<AnimateScrip>().animateStringList.Add("popupHalf");
 			dragGameObject.GetComponent<AnimateScrip>().delayBeforStartAnimate.Add(0.1f);
@@ -231,7 +231,7 @@ public class GameMainScrip : MonoBehaviour {
 		//quiz icon
 		Sprite tempDropSprite = Resources.Load<Sprite>("Game/Char/char"+gameStageInt);
 		dropImage.GetComponent<Image>().sprite = tempDropSprite;
-		dropImage.GetComponent<Image>().color = new Color32(255,255,255,255);
+		dropImage.GetComponent<Image>().color = Color.white;
 
 		Sprite tempAnsSprite = Resources.Load<Sprite>("Game/Ans/"+gameStageInt+"Ans");
 		ansImage.transform.GetChild(0).GetComponent<Image>().sprite = tempAnsSprite;
@@ -426,7 +426,7 @@ public class GameMainScrip : MonoBehaviour {
 		yield return new WaitForSeconds(10);
 		uiPanelObj.SetActive(false);
 
-			if(PlayerPrefs.GetInt("stage") != 26){
+			if(PlayerPrefs.GetInt("stage") != maxStageInt){
 				touchNext();
 			}else{
 				touchHome();
