@@ -192,7 +192,7 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 
 
 
-		SetOderIndex();
+		SetOrderIndex();
 
 		if(!CharBTUp)
 		{
@@ -223,7 +223,7 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 		}
 		return index;
 	}
-	void SetOderIndex()
+	void SetOrderIndex()
 	{
 		arr_CardItem[GetindexSelect(indexSelect+3)].SetSiblingIndex(21);
 		arr_CardItem[GetindexSelect(indexSelect-3)].SetSiblingIndex(20);
