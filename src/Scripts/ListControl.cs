@@ -17,17 +17,17 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 	void Start () {
 		for(int i=1;i<27;i++)
 		{
-		GameObject game = Instantiate(Resources.Load("SelectStage/carditem")) as GameObject;
-		game.transform.SetParent(this.transform);
-		game.transform.localScale=Vector3.one;
-		game.name=string.Empty+i;
-		game.GetComponent<RectTransform>().anchoredPosition=new Vector2(1000,-195);
-		foreach (Transform ts in game.transform)
+		GameObject cardItem = Instantiate(Resources.Load("SelectStage/carditem")) as GameObject;
+		cardItem.transform.SetParent(this.transform);
+		cardItem.transform.localScale=Vector3.one;
+		cardItem.name=string.Empty+i;
+		cardItem.GetComponent<RectTransform>().anchoredPosition=new Vector2(1000,-195);
+		foreach (Transform ts in cardItem.transform)
 		{
 			ts.GetComponent<Image>().sprite=Resources.Load<Sprite>("SelectStage/Image/map"+i);
 			ts.GetComponent<Image>().SetNativeSize();
 		}
-		arr_CardItem[i-1]=game.transform;
+		arr_CardItem[i-1]=cardItem.transform;
 		cardRect[i-1]=arr_CardItem[i-1].GetComponent<RectTransform>();
 
 		}
