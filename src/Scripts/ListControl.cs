@@ -20,7 +20,7 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 		GameObject cardItem = Instantiate(Resources.Load("SelectStage/carditem")) as GameObject;
 		cardItem.transform.SetParent(this.transform);
 		cardItem.transform.localScale=Vector3.one;
-		cardItem.name=string.Empty+i;
+		cardItem.name=i.ToString();
 		cardItem.GetComponent<RectTransform>().anchoredPosition=new Vector2(1000,-195);
 		foreach (Transform ts in cardItem.transform)
 		{
@@ -196,7 +196,7 @@ public class ListControl : MonoBehaviour, IEndDragHandler, IDragHandler {
 
 		if(!CharBTUp)
 		{
-			for(int i=0;i<26;i++)
+			for(int i=0;i<charaImg.Length;i++)
 			{
 				if(i==currentSelect)
 				{
