@@ -1,4 +1,4 @@
-// One test a job (J1-J9), each run through the host as a user would, on typed commands.
+// One test a job, each run through the host as a user would, on typed commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -40,7 +40,7 @@ public class GameTests
 	static void Win(int right) => Run("drop dragGroupPanel/D" + right + " dropZone", "wait 4");
 
 	[Fact]
-	public void J1_SplashLogsStartThenLoadsSelectScreen()
+	public void SplashLogsStartThenLoadsSelectScreen()
 	{
 		Run("wait 1.9");
 		Assert.Contains("analytics screen: Start", Lines());
@@ -50,7 +50,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_CarouselBuildsCardsAndDragSnapsToANearCard()
+	public void CarouselBuildsCardsAndDragSnapsToANearCard()
 	{
 		Run("wait 3");
 		for (int i = 1; i <= 26; i++)
@@ -68,7 +68,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_TappingALetterCentresItsCard()
+	public void TappingALetterCentresItsCard()
 	{
 		Run("wait 3", "click Canvas/charGroup/5");
 		AssertOnlyLetterWhite(5);
@@ -78,7 +78,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_OnlyTheCentredCardChoosesItsStage()
+	public void OnlyTheCentredCardChoosesItsStage()
 	{
 		Run("wait 3", "click Canvas/charGroup/5", "wait 1", "click Canvas/ListControl/3", "wait 0.1");
 		Assert.DoesNotContain("touch", Lines());
@@ -89,14 +89,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_MascotTapSetsTap()
+	public void MascotTapSetsTap()
 	{
 		Run("wait 3", "click Canvas/mascot");
 		Assert.True(Host.Find("Canvas/mascot").GetComponent<Animator>().bools["Tap"]);
 	}
 
 	[Fact]
-	public void J6_StageSetUpBuildsLettersQuizIconAndTutorial()
+	public void StageSetUpBuildsLettersQuizIconAndTutorial()
 	{
 		Stage(3);
 		var letters = Enumerable.Range(0, 4).Select(n => Host.Find("dragGroupPanel/D" + n)).ToArray();
@@ -117,7 +117,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_WrongOrOutsideDropSendsTheLetterBackAndStopsItsSound()
+	public void WrongOrOutsideDropSendsTheLetterBackAndStopsItsSound()
 	{
 		Stage(3);
 		Run("drop dragGroupPanel/D1 dropZone");
@@ -133,7 +133,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_RightLetterPlaysTheRewardThenTheMenu()
+	public void RightLetterPlaysTheRewardThenTheMenu()
 	{
 		Stage(3);
 		Win(0);
@@ -148,7 +148,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_EndMenuButtonsAndAutoNext()
+	public void EndMenuButtonsAndAutoNext()
 	{
 		Stage(1);
 		Win(1);
